@@ -135,7 +135,7 @@ public class Player : MonoBehaviour
     private void Move()
     {
         //MOVE player in z poz
-        rb.GetComponent<Transform>().position = new Vector3(0, rb.GetComponent<Transform>().position.y, rb.GetComponent<Transform>().position.z + Time.deltaTime + playerSpeed);
+        rb.GetComponent<Transform>().position = new Vector3(0, rb.GetComponent<Transform>().position.y, rb.GetComponent<Transform>().position.z + Time.deltaTime * playerSpeed);
     }
 
     private void UpdateSize()

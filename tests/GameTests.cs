@@ -1,0 +1,170 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+//the engine's state is static: one test at a time
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+//Each test starts the game as example/ does and plays it with typed lines
+public class GameTests : IDisposable
+{
+    readonly string prefs = Path.GetTempFileName();
+    readonly StringWriter output = new StringWriter();
+
+    public GameTests()
+    {
+        PlayerPrefs.path = prefs;
+        Console.SetOut(output);
+    }
+
+    public void Dispose() => File.Delete(prefs);
+
+    //what the program printed since the last call
+    string Play(params string[] lines)
+    {
+        foreach (string line in lines) Program.Run(line);
+        string printed = output.ToString();
+        output.GetStringBuilder().Clear();
+        return printed;
+    }
+
+    string Start()
+    {
+        Program.Start();
+        return Play();
+    }
+
+    static Transform Body => Player.instance.rb.transform;
+    static Vector3 Shape(Transform t) => t.localScale;
+    static bool Shows(string screen) => Scenes.screens[screen].activeSelf;
+
+    [Fact]
+    public void J1_LoadingShowsProgressThenTheMenu()
+    {
+        string[] lines = Start().Split('\n', StringSplitOptions.RemoveEmptyEntries);
+
+        Assert.True(Time.time >= 3);
+        Assert.Contains(lines, l => l.EndsWith("Loading 0%"));
+        Assert.Contains(lines, l => l.EndsWith("Loading 100%"));
+        Assert.StartsWith("Menu |", lines.Last());
+    }
+
+    [Fact]
+    public void J2_TapStartsARun()
+    {
+        Start();
+        Play("tap 500 800");
+
+        Assert.True(Shows("Game"));
+        Assert.False(Shows("Menu"));
+        Assert.Equal(3, ScoreAndHealth.instance.health);
+        Assert.Equal("3x", ScoreAndHealth.instance.healthText.text);
+        Assert.Equal(0, ScoreAndHealth.instance.score);
+        Assert.True(Player.instance.move);
+        Assert.True(Body.GetComponent<PlayerCollision>().speedParticle.activeSelf);
+        Assert.Contains("HideSkin", Body.GetComponent<Animator>().triggers);
+    }
+
+    [Fact]
+    public void J2_TapOnAButtonStartsNoRun()
+    {
+        Start();
+        Play("click Shop");
+
+        Assert.True(Shows("Shop"));
+        Assert.False(Shows("Game"));
+        Assert.False(Player.instance.move);
+        Assert.False(Player.instance.isGame);
+    }
+
+    [Fact]
+    public void J3_BodyRunsAndCameraFollows()
+    {
+        Start();
+        Vector3 offset = CameraController.instance.transform.position - Body.position;
+        Play("tap 500 800", "wait 2");
+
+        Assert.InRange(Body.position.z, 9.9f, 10.3f);
+        Vector3 now = CameraController.instance.transform.position - Body.position;
+        Assert.Equal((offset.y, offset.z), (now.y, now.z));
+    }
+
+    [Fact]
+    public void J4_TrackIsLaidAheadAndTakenBackBehind()
+    {
+        Start();
+        var map = MapGenerator.instance;
+        GameObject first = map.arrayOfObjects[0];
+
+        Assert.Equal(Enumerable.Range(0, 15).Select(i => i * 10f), map.arrayOfObjects.Where(o => o.tag == "Floor").Select(o => o.transform.position.z));
+        Assert.Equal(new[] { 20f, 50, 80, 110, 140 }, map.arrayOfObjects.Where(o => o.tag == "Obstacle").Select(o => o.transform.position.z));
+        Assert.All(map.arrayOfObjects, o => Assert.Contains(o, ObjectPooler.instance.poolDictionary[o.tag == "Floor" ? "Floor" : o.name]));
+
+        Play("tap 500 800", "wait 8");
+
+        float[] floors = map.arrayOfObjects.Where(o => o.tag == "Floor").Select(o => o.transform.position.z).ToArray();
+        Assert.False(first.activeSelf);
+        Assert.Equal(15, floors.Length);
+        Assert.Equal(Enumerable.Range(0, 15).Select(i => floors[0] + i * 10), floors);
+        Assert.InRange(floors[0], 10, Body.position.z - 10);
+    }
+
+    [Fact]
+    public void J5_SwipeChangesTheShapeAndItsShadow()
+    {
+        Start();
+        Play("swipe 0 960");
+
+        Assert.Equal(2, Shape(Player.instance.transform).x, 0.01f);
+        Assert.Equal(4, Shape(Player.instance.transform).y, 0.01f);
+        Assert.Equal(Shape(Player.instance.transform), Shape(Player.instance.CastQuad.transform));
+
+        //lifting the finger ended the swipe: the next one starts from where it is put down
+        Play("swipe 1920 960");
+
+        Assert.Equal(3, Shape(Player.instance.transform).x, 0.01f);
+        Assert.Equal(3, Shape(Player.instance.transform).y, 0.01f);
+    }
+
+    [Fact]
+    public void J5_ShapeIsHeldBetweenMinSizeAndMaxSize()
+    {
+        Start();
+        Play("swipe 0 1920", "swipe 0 1920");
+
+        Assert.Equal((1f, 7f), (Shape(Player.instance.transform).x, Shape(Player.instance.transform).y));
+
+        Play("swipe 1920 0", "swipe 1920 0", "swipe 1920 0", "swipe 1920 0");
+
+        Assert.Equal((7f, 1f), (Shape(Player.instance.transform).x, Shape(Player.instance.transform).y));
+    }
+
+    [Fact]
+    public void J6_ShadowStandsOnTheNextWall()
+    {
+        Start();
+        Vector3 shadow = Player.instance.CastQuad.transform.position;
+
+        Assert.Equal((Body.position.x, 20f), (shadow.x, shadow.z));
+    }
+
+    [Fact]
+    public void J12_PauseStopsTimeAndResumeRunsOn()
+    {
+        Start();
+        Play("tap 500 800", "wait 1", "click Pause");
+        float z = Body.position.z;
+        Play("wait 1");
+
+        Assert.Equal(0, Time.timeScale);
+        Assert.True(Shows("Paused"));
+        Assert.Equal(z, Body.position.z);
+
+        Play("click Resume", "wait 1");
+
+        Assert.False(Shows("Paused"));
+        Assert.InRange(Body.position.z - z, 4.9f, 5.3f);
+    }
+}
