@@ -82,9 +82,9 @@ public static class Program
         Input.touches.Clear();
     }
 
-    //the obstacle the body has not yet passed
-    public static GameObject NextObstacle() => MapGenerator.instance.arrayOfObjects.FirstOrDefault(o =>
-        o.tag == "Obstacle" && o.transform.position.z + 1 > Player.instance.rb.transform.position.z);
+    //the obstacle the body has not yet passed, whose wall still stands
+    public static GameObject NextObstacle() => MapGenerator.instance.arrayOfObjects.FirstOrDefault(o => o.tag == "Obstacle"
+        && o.transform.position.z + 1 > Player.instance.rb.transform.position.z && o.transform.Cast<Transform>().First().gameObject.activeSelf);
 
     public static string Status()
     {

@@ -36,7 +36,23 @@ public class GameTests : IDisposable
         return Play();
     }
 
+    //the swipe that lets the body through the next wall
+    static string Fit() => Program.NextObstacle().name == "obsLow" ? "swipe 1920 0" : Program.NextObstacle().name == "obsHigh" ? "swipe 0 1920" : "wait 0";
+
+    //runs the body into the next wall with a shape that doesn't fit it: wide for obsHigh, tall for the others
+    string HitNextWall()
+    {
+        string swipe = Program.NextObstacle().name == "obsHigh" ? "swipe 1920 0" : "swipe 0 1920";
+        string printed = Play(swipe, swipe, swipe);
+        int health = Score.health;
+        for (int i = 0; i < 100 && ScoreAndHealth.instance.health == health; i++) printed += Play("wait 0.1");
+        return printed;
+    }
+
+    string Lose() => HitNextWall() + HitNextWall() + HitNextWall();
+
     static Transform Body => Player.instance.rb.transform;
+    static ScoreAndHealth Score => ScoreAndHealth.instance;
     static Vector3 Shape(Transform t) => t.localScale;
     static bool Shows(string screen) => Scenes.screens[screen].activeSelf;
 
@@ -148,6 +164,104 @@ public class GameTests : IDisposable
         Vector3 shadow = Player.instance.CastQuad.transform.position;
 
         Assert.Equal((Body.position.x, 20f), (shadow.x, shadow.z));
+
+        Play("tap 500 800", Fit(), "wait 5");
+
+        Assert.Equal(50, Player.instance.CastQuad.transform.position.z);
+    }
+
+    [Fact]
+    public void J7_HitWallCostsHealthThrowsBackAndRunsOnThroughIt()
+    {
+        Start();
+        float wall = Program.NextObstacle().transform.position.z;
+        HitNextWall();
+        Play("wait 0.2");
+
+        Assert.Equal((2, "2x"), (Score.health, Score.healthText.text));
+        Assert.Contains("HealthDown", Score.healthText.GetComponent<Animator>().triggers);
+        Assert.False(Player.instance.move);
+        Assert.True(Body.position.z < wall - 2.5f && Body.position.y - Shape(Player.instance.transform).y / 2 > 0.1f);
+
+        Play("wait 3");
+
+        Assert.True(Body.position.z > wall + 1);
+        Assert.Equal((2, 0), (Score.health, Score.score));
+    }
+
+    [Fact]
+    public void J8_PassedWallScoresAndTheBestScoreIsKept()
+    {
+        Start();
+        Play("tap 500 800", Fit(), "wait 5");
+
+        Assert.Equal((1, "1", "1"), (Score.score, Score.scoreText.text, Score.scoreTextEnd.text));
+        Assert.Contains("ScoreAdd", Score.scoreText.GetComponent<Animator>().triggers);
+        Assert.Equal("TOP SCORE: 1", Score.topScoreText.text);
+
+        Start();
+
+        Assert.Equal("TOP SCORE: 1", Score.topScoreText.text);
+    }
+
+    [Fact]
+    public void J9_LastHealthLostStopsTheBodyAndShowsTheLoseScreen()
+    {
+        Start();
+        string printed = Lose();
+        float z = Body.position.z;
+        Play("wait 1", "tap 500 800");
+
+        Assert.True(Shows("Lose"));
+        Assert.False(Shows("Game"));
+        Assert.Equal("0x", Score.healthText.text);
+        Assert.False(Player.instance.move);
+        Assert.False(Body.GetComponent<PlayerCollision>().speedParticle.activeSelf);
+        Assert.Equal(z, Body.position.z);
+        Assert.DoesNotContain("Ad shown", printed);
+
+        //the second loss shows the video ad
+        Play("click Continue");
+
+        Assert.Contains("Ad shown: video", HitNextWall());
+        Assert.True(Shows("Lose"));
+    }
+
+    [Fact]
+    public void J10_ContinueShowsTheAdAndRunsOnWithContinueHealth()
+    {
+        Start();
+        Lose();
+        float z = Body.position.z;
+        string printed = Play("click Continue", "wait 1");
+
+        Assert.Contains("Ad shown: rewardedVideo", printed);
+        Assert.Equal((1, "1x"), (Score.health, Score.healthText.text));
+        Assert.True(Shows("Game"));
+        Assert.False(Shows("Lose"));
+        Assert.True(Body.position.z > z + 4);
+    }
+
+    [Fact]
+    public void J11_HomeClearsTheTrackAndTheNextTapStartsAFreshRun()
+    {
+        Start();
+        Lose();
+        Play("click Home");
+
+        Assert.True(Shows("Menu"));
+        Assert.False(Shows("Lose"));
+        Assert.DoesNotContain(MapGenerator.instance.arrayOfObjects, o => o.tag == "Obstacle");
+        Assert.All(MapGenerator.instance.arrayOfObjects, o => Assert.True(o.transform.position.z >= MapGenerator.instance.harvestPosZ + 10));
+        Assert.Equal(-20, Player.instance.CastQuad.transform.position.z);
+        Assert.Equal((3f, 3f), (Shape(Player.instance.transform).x, Shape(Player.instance.transform).y));
+        Assert.Contains("ShowSkin", Body.GetComponent<Animator>().triggers);
+
+        Play("tap 500 800");
+
+        Assert.True(Shows("Game"));
+        Assert.True(Player.instance.move);
+        Assert.Equal((3, 0), (Score.health, Score.score));
     }
 
     [Fact]
