@@ -53,6 +53,7 @@ public class GameTests : IDisposable
 
     static Transform Body => Player.instance.rb.transform;
     static ScoreAndHealth Score => ScoreAndHealth.instance;
+    static SkinChange Skins => UnityEngine.Object.FindObjectOfType<SkinChange>();
     static Vector3 Shape(Transform t) => t.localScale;
     static bool Shows(string screen) => Scenes.screens[screen].activeSelf;
 
@@ -280,5 +281,65 @@ public class GameTests : IDisposable
 
         Assert.False(Shows("Paused"));
         Assert.InRange(Body.position.z - z, 4.9f, 5.3f);
+    }
+
+    [Fact]
+    public void J13_AdGivesCoinsKeptForTheNextStart()
+    {
+        Start();
+
+        Assert.Contains("Ad shown: rewardedVideo", Play("click Ad"));
+        Assert.Equal((200, "200"), (Score.money, Score.moneyText.text));
+
+        Start();
+
+        Assert.Equal((200, "200"), (Score.money, Score.moneyText.text));
+    }
+
+    [Fact]
+    public void J13_MoneyIsHeldAt100000()
+    {
+        File.WriteAllText(prefs, "Money=99900");
+        Start();
+        Play("click Ad", "click Ad");
+
+        Assert.Equal(100000, Score.money);
+    }
+
+    [Fact]
+    public void J14_UnlockedSkinIsPickedAndTheLastPickedComesBack()
+    {
+        Start();
+        Play(Enumerable.Repeat("click Ad", 10).Concat(new[] { "click Shop", "click Unlock", "click Unlock", "click Skin2", "click Skin1" }).ToArray());
+        GameObject skin = Skins.skins[1];
+
+        Assert.Equal(0, Score.money);
+        Assert.Same(skin.GetComponent<Rigidbody>(), Player.instance.rb);
+        Assert.Equal(new[] { false, true, false }, Skins.skins.Select(s => s.activeSelf));
+        Assert.Same(skin, CameraController.instance.player);
+        Assert.Equal(Skins.borderRed, Skins.buttonsBorder[1].color);
+
+        Start();
+
+        Assert.Equal("Skin1", Body.gameObject.name);
+        Assert.All(Skins.buttonsBorder, b => Assert.True(b.GetComponent<SkinButton>().unlocked));
+    }
+
+    [Fact]
+    public void J14_UnlockNeeds1000AndALockedSkin_ALockedSkinIsNotPicked()
+    {
+        File.WriteAllText(prefs, "Money=999");
+        Start();
+        Play("click Shop", "click Unlock", "click Skin1");
+
+        Assert.False(Skins.UnlockRandomButton.interactable);
+        Assert.Equal(999, Score.money);
+        Assert.Equal("Skin0", Body.gameObject.name);
+
+        File.WriteAllText(prefs, "Money=5000\nSkin1=1\nSkin2=1");
+        Start();
+        Play("click Shop");
+
+        Assert.False(Skins.UnlockRandomButton.interactable);
     }
 }

@@ -50,6 +50,9 @@ public class SkinChange : MonoBehaviour
     //set skin for player
     public void SetSkin(int skinNum)
     {
+        //the skin used before is no longer the used one (value 1 - only unlocked)
+        PlayerPrefs.SetInt("Skin" + actNum, 1);
+
         //next player is actNum -> we save it to future need
         actNum = skinNum;
 
