@@ -86,7 +86,7 @@ public static class Program
     public static GameObject NextObstacle() => MapGenerator.instance.arrayOfObjects.FirstOrDefault(o => o.tag == "Obstacle"
         && o.transform.position.z + 1 > Player.instance.rb.transform.position.z && o.transform.Cast<Transform>().First().gameObject.activeSelf);
 
-    public static string Status()
+    static string Status()
     {
         string texts = string.Join(", ", UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.text != "").Select(t => t.gameObject.name + " " + t.text));
         if (Player.instance == null) return "loading | " + texts;
