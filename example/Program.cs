@@ -31,7 +31,8 @@ public static class Program
         for (string shown = null; Player.instance == null;)
         {
             Engine.Frame(frameTime);
-            if (Status() != shown) Console.WriteLine(shown = Status());
+            string status = Status();
+            if (status != shown) Console.WriteLine(shown = status);
         }
     }
 

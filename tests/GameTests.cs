@@ -37,7 +37,7 @@ public class GameTests : IDisposable
     }
 
     //the swipe that lets the body through the next wall
-    static string Fit() => Program.NextObstacle().name == "obsLow" ? "swipe 1920 0" : Program.NextObstacle().name == "obsHigh" ? "swipe 0 1920" : "wait 0";
+    static string Fit() => Program.NextObstacle().name switch { "obsLow" => "swipe 1920 0", "obsHigh" => "swipe 0 1920", _ => "wait 0" };
 
     //runs the body into the next wall with a shape that doesn't fit it: wide for obsHigh, tall for the others
     string HitNextWall()
@@ -76,9 +76,9 @@ public class GameTests : IDisposable
 
         Assert.True(Shows("Game"));
         Assert.False(Shows("Menu"));
-        Assert.Equal(3, ScoreAndHealth.instance.health);
-        Assert.Equal("3x", ScoreAndHealth.instance.healthText.text);
-        Assert.Equal(0, ScoreAndHealth.instance.score);
+        Assert.Equal(3, Score.health);
+        Assert.Equal("3x", Score.healthText.text);
+        Assert.Equal(0, Score.score);
         Assert.True(Player.instance.move);
         Assert.True(Body.GetComponent<PlayerCollision>().speedParticle.activeSelf);
         Assert.Contains("HideSkin", Body.GetComponent<Animator>().triggers);
