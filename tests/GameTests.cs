@@ -126,6 +126,14 @@ public class GameTests : IDisposable
         Assert.Equal(15, floors.Length);
         Assert.Equal(Enumerable.Range(0, 15).Select(i => floors[0] + i * 10), floors);
         Assert.InRange(floors[0], 10, Body.position.z - 10);
+
+        //pools whose walls are all out give none and keep them all; the track is laid on without walls
+        string[] walls = { "obsLow", "obsMid", "obsHigh" };
+        foreach (string wall in walls) while (ObjectPooler.instance.SpawnFromPool(wall, new Vector3(100, 0, 0), Quaternion.identity) != null) { }
+        Play("wait 4");
+
+        Assert.All(walls, wall => Assert.Equal(6, ObjectPooler.instance.poolDictionary[wall].Count));
+        Assert.Equal(15, map.arrayOfObjects.Count(o => o.tag == "Floor"));
     }
 
     [Fact]
@@ -335,6 +343,14 @@ public class GameTests : IDisposable
         Assert.False(Skins.UnlockRandomButton.interactable);
         Assert.Equal(999, Score.money);
         Assert.Equal("Skin0", Body.gameObject.name);
+
+        //the last 1000 spent turns Unlock off
+        File.WriteAllText(prefs, "Money=1000");
+        Start();
+        Play("click Shop", "click Unlock", "click Unlock");
+
+        Assert.False(Skins.UnlockRandomButton.interactable);
+        Assert.Equal(0, Score.money);
 
         File.WriteAllText(prefs, "Money=5000\nSkin1=1\nSkin2=1");
         Start();

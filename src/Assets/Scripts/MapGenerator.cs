@@ -181,6 +181,9 @@ public class MapGenerator : MonoBehaviour
             spawnedObject = ObjectPooler.instance.SpawnFromPool("obsHigh", new Vector3(0f, 0, actualPosZ), Quaternion.identity);
         }
 
+        //no free object in the pool -> no obstacle this time
+        if (!spawnedObject){return;}
+
         //set every instance of children at the spanwed object to active
         foreach(Transform ch in spawnedObject.transform)
         {

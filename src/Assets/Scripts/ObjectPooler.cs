@@ -82,7 +82,8 @@ public class ObjectPooler : MonoBehaviour
 
         GameObject objectToSpawn = poolDictionary[tag].Dequeue();
 
-        if (objectToSpawn.activeSelf){return null;}
+        //still used in the scene -> put it back to the queue
+        if (objectToSpawn.activeSelf){poolDictionary[tag].Enqueue(objectToSpawn); return null;}
 
         //set active and parameters for object
         objectToSpawn.SetActive(true);

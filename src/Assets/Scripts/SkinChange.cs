@@ -136,10 +136,10 @@ public class SkinChange : MonoBehaviour
         while (buttonsBorder[randomChoice].GetComponent<SkinButton>().unlocked);
 
         buttonsBorder[randomChoice].GetComponent<SkinButton>().unlockButton();
-        UpdateUnlockRandomButtonUI();
 
         //Skin costs 1000$ -> we can edit if needed 
         ScoreAndHealth.instance.SubstractMoney(1000);
+        UpdateUnlockRandomButtonUI();
 
         //Save the unlock button in PlayerPrefs bacjuse we dnt want to lose unlocked button after closing the game
         PlayerPrefs.SetInt("Skin" + randomChoice, 1);
