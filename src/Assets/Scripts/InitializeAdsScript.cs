@@ -63,8 +63,7 @@ public class InitializeAdsScript : MonoBehaviour
             yield return null;
         }
 
-        Monetization.ShowAdPlacementContent ad = null;
-        ad = Monetization.Monetization.GetPlacementContent(placementId) as Monetization.ShowAdPlacementContent;
+        Monetization.ShowAdPlacementContent ad = Monetization.Monetization.GetPlacementContent(placementId) as Monetization.ShowAdPlacementContent;
 
         if(ad!=null)
         {
@@ -101,8 +100,7 @@ public class InitializeAdsScript : MonoBehaviour
             yield return null;
         }
 
-        Monetization.ShowAdPlacementContent ad = null;
-        ad = Monetization.Monetization.GetPlacementContent(placementId) as Monetization.ShowAdPlacementContent;
+        Monetization.ShowAdPlacementContent ad = Monetization.Monetization.GetPlacementContent(placementId) as Monetization.ShowAdPlacementContent;
 
         if (ad != null)
         {
