@@ -87,11 +87,11 @@ public class InitializeAdsScript : MonoBehaviour
     //function call on button click (get ads when you die on the screen)
     public void ShowRewardedVideoAdContinue()
     {
-       StartCoroutine(WaitForAd1());
+       StartCoroutine(WaitForAdContinue());
     }
 
     //Wait for result
-    IEnumerator WaitForAd1()
+    IEnumerator WaitForAdContinue()
     {
         string placementId = placementIdRewardedVideo;
 
