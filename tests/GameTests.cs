@@ -58,7 +58,7 @@ public class GameTests : IDisposable
     static bool Shows(string screen) => Scenes.screens[screen].activeSelf;
 
     [Fact]
-    public void J1_LoadingShowsProgressThenTheMenu()
+    public void LoadingShowsProgressThenTheMenu()
     {
         string[] lines = Start().Split('\n', StringSplitOptions.RemoveEmptyEntries);
 
@@ -69,7 +69,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void J2_TapStartsARun()
+    public void TapStartsARun()
     {
         Start();
         Play("tap 500 800");
@@ -85,7 +85,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void J2_TapOnAButtonStartsNoRun()
+    public void TapOnAButtonStartsNoRun()
     {
         Start();
         Play("click Shop");
@@ -97,7 +97,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void J3_BodyRunsAndCameraFollows()
+    public void BodyRunsAndCameraFollows()
     {
         Start();
         Vector3 offset = CameraController.instance.transform.position - Body.position;
@@ -109,7 +109,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void J4_TrackIsLaidAheadAndTakenBackBehind()
+    public void TrackIsLaidAheadAndTakenBackBehind()
     {
         Start();
         var map = MapGenerator.instance;
@@ -137,7 +137,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void J5_SwipeChangesTheShapeAndItsShadow()
+    public void SwipeChangesTheShapeAndItsShadow()
     {
         Start();
         Play("swipe 0 960");
@@ -154,7 +154,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void J5_ShapeIsHeldBetweenMinSizeAndMaxSize()
+    public void ShapeIsHeldBetweenMinSizeAndMaxSize()
     {
         Start();
         Play("swipe 0 1920", "swipe 0 1920");
@@ -167,7 +167,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void J6_ShadowStandsOnTheNextWall()
+    public void ShadowStandsOnTheNextWall()
     {
         Start();
         Vector3 shadow = Player.instance.CastQuad.transform.position;
@@ -180,7 +180,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void J7_HitWallCostsHealthThrowsBackAndRunsOnThroughIt()
+    public void HitWallCostsHealthThrowsBackAndRunsOnThroughIt()
     {
         Start();
         float wall = Program.NextObstacle().transform.position.z;
@@ -199,7 +199,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void J8_PassedWallScoresAndTheBestScoreIsKept()
+    public void PassedWallScoresAndTheBestScoreIsKept()
     {
         Start();
         Play("tap 500 800", Fit(), "wait 5");
@@ -214,7 +214,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void J9_LastHealthLostStopsTheBodyAndShowsTheLoseScreen()
+    public void LastHealthLostStopsTheBodyAndShowsTheLoseScreen()
     {
         Start();
         string printed = Lose();
@@ -237,7 +237,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void J10_ContinueShowsTheAdAndRunsOnWithContinueHealth()
+    public void ContinueShowsTheAdAndRunsOnWithContinueHealth()
     {
         Start();
         Lose();
@@ -252,7 +252,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void J11_HomeClearsTheTrackAndTheNextTapStartsAFreshRun()
+    public void HomeClearsTheTrackAndTheNextTapStartsAFreshRun()
     {
         Start();
         Lose();
@@ -274,7 +274,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void J12_PauseStopsTimeAndResumeRunsOn()
+    public void PauseStopsTimeAndResumeRunsOn()
     {
         Start();
         Play("tap 500 800", "wait 1", "click Pause");
@@ -292,7 +292,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void J13_AdGivesCoinsKeptForTheNextStart()
+    public void AdGivesCoinsKeptForTheNextStart()
     {
         Start();
 
@@ -305,7 +305,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void J13_MoneyIsHeldAt100000()
+    public void MoneyIsHeldAt100000()
     {
         File.WriteAllText(prefs, "Money=99900");
         Start();
@@ -315,7 +315,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void J14_UnlockedSkinIsPickedAndTheLastPickedComesBack()
+    public void UnlockedSkinIsPickedAndTheLastPickedComesBack()
     {
         Start();
         Play(Enumerable.Repeat("click Ad", 10).Concat(new[] { "click Shop", "click Unlock", "click Unlock", "click Skin2", "click Skin1" }).ToArray());
@@ -334,7 +334,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void J14_UnlockNeeds1000AndALockedSkin_ALockedSkinIsNotPicked()
+    public void UnlockNeeds1000AndALockedSkin_ALockedSkinIsNotPicked()
     {
         File.WriteAllText(prefs, "Money=999");
         Start();
